@@ -16,18 +16,18 @@ namespace CyvaNix.Android
         /// values are read back through the default.
         /// </summary>
         public static readonly JavaEnum<AdElementPosition> JavaAdElementPosition = new(
-            javaClassName: "com.dorralix.sdk.api.adunits.utils.DorralixPosition",
-            toJava: adElementPosition => adElementPosition switch
+            javaEnumClassName: "com.dorralix.sdk.api.adunits.utils.DorralixPosition",
+            toJavaName: adElementPosition => adElementPosition switch
             {
-                AdElementPosition.TOP_LEFT => "TOP_LEFT",
-                AdElementPosition.TOP => "TOP",
-                AdElementPosition.TOP_RIGHT => "TOP_RIGHT",
-                AdElementPosition.BOTTOM_LEFT => "BOTTOM_LEFT",
-                AdElementPosition.BOTTOM => "BOTTOM",
-                AdElementPosition.BOTTOM_RIGHT => "BOTTOM_RIGHT",
+                AdElementPosition.TopLeft => "TOP_LEFT",
+                AdElementPosition.TopCenter => "TOP",
+                AdElementPosition.TopRight => "TOP_RIGHT",
+                AdElementPosition.BottomLeft => "BOTTOM_LEFT",
+                AdElementPosition.BottomCenter => "BOTTOM",
+                AdElementPosition.BottomRight => "BOTTOM_RIGHT",
                 _ => null,
             },
-            defaultValue: default(AdElementPosition)
+            allowedNoneValue: default(AdElementPosition)
         );
     }
 }

@@ -13,14 +13,14 @@ namespace CyvaNix.Android
         /// Only BANNER and VIDEO have a mapping; any other value maps to null.
         /// </summary>
         public static readonly JavaEnum<AdFormat> JavaAdFormat = new(
-            javaClassName: "com.dorralix.sdk.api.adunits.utils.DorralixAdUnitFormat",
-            toJava: adFormat => adFormat switch
+            javaEnumClassName: "com.dorralix.sdk.api.adunits.utils.DorralixAdUnitFormat",
+            toJavaName: adFormat => adFormat switch
             {
-                AdFormat.BANNER => "BANNER",
-                AdFormat.VIDEO => "VIDEO",
+                AdFormat.Banner => "BANNER",
+                AdFormat.Video => "VIDEO",
                 _ => null,
             },
-            defaultValue: default(AdFormat)
+            allowedNoneValue: default(AdFormat)
         );
     }
 }

@@ -16,16 +16,16 @@ namespace CyvaNix.Android
         /// the enum's zero value.
         /// </summary>
         public static readonly JavaEnum<AdPosition> JavaAdPosition = new(
-            javaClassName: "com.dorralix.sdk.api.adunits.utils.DorralixBannerAdPosition",
-            toJava: adPosition => adPosition switch
+            javaEnumClassName: "com.dorralix.sdk.api.adunits.utils.DorralixBannerAdPosition",
+            toJavaName: adPosition => adPosition switch
             {
-                AdPosition.UNKNOWN => "UNKNOWN",
-                AdPosition.HEADER => "HEADER",
-                AdPosition.FOOTER => "FOOTER",
-                AdPosition.SIDEBAR => "SIDEBAR",
+                AdPosition.Unknown => "UNKNOWN",
+                AdPosition.Header => "HEADER",
+                AdPosition.Footer => "FOOTER",
+                AdPosition.Sidebar => "SIDEBAR",
                 _ => null,
             },
-            defaultValue: default
+            allowedNoneValue: default
         );
     }
 }

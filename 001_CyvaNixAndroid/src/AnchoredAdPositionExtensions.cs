@@ -16,10 +16,10 @@ namespace CyvaNix.Android
                     adFormat switch
                     {
                         AnchoredAdPosition.BottomLeft => "BOTTOM_LEFT",
-                        AnchoredAdPosition.BottomCenter => "BOTTOM",
+                        AnchoredAdPosition.Bottom => "BOTTOM",
                         AnchoredAdPosition.BottomRight => "BOTTOM_RIGHT",
                         AnchoredAdPosition.TopLeft => "TOP_LEFT",
-                        AnchoredAdPosition.TopCenter => "TOP",
+                        AnchoredAdPosition.Top => "TOP",
                         AnchoredAdPosition.TopRight => "TOP_RIGHT",
                         _ => null
                     });

@@ -15,7 +15,7 @@ namespace CyvaNix.Android
                     adFormat switch {
                         CyvaNix.Api.LogLevel.None => "NONE",
                         CyvaNix.Api.LogLevel.Error => "ERROR",
-                        CyvaNix.Api.LogLevel.Warn => "WARN",
+                        CyvaNix.Api.LogLevel.Warning => "WARN",
                         CyvaNix.Api.LogLevel.Debug => "DEBUG",
                         _ => null
                     });

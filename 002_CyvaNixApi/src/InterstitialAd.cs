@@ -1,4 +1,3 @@
-using CyvaNix.Api.Interfaces;
 using System;
 
 namespace CyvaNix.Api

@@ -1,4 +1,3 @@
-using CyvaNix.Api.Native.Renderer;
 namespace CyvaNix.Api
 {
     /// <summary>

@@ -27,19 +27,4 @@ namespace CyvaNix.Api
         /// </summary>
         Debug = 3,
     }
-
-    /// <summary>
-    /// Custom boolean value type to allow extra explicit value assignment.
-    /// </summary>
-    [Serializable]
-    public enum OptionalBool
-    {
-        /// <summary>
-        /// Zero is NotAssigned, so a default or newly deserialized field means no value was given
-        /// rather than false.
-        /// </summary>
-        NotAssigned = 0,
-        False = 1,
-        True = 2,
-    }
 }

@@ -40,7 +40,7 @@ namespace CyvaNix.Api
         /// </summary>
         public static void Apply(this ISdkProxy sdkProxy, SdkConfig sdkConfig)
         {
-            if (sdkConfig.debugRequests != OptionalBool.None)
+            if (sdkConfig.debugRequests != OptionalBool.NotAssigned)
             {
                 sdkProxy.DebugRequests = sdkConfig.debugRequests.IsTrue();
             }
@@ -50,7 +50,7 @@ namespace CyvaNix.Api
                 sdkProxy.EndpointID = sdkConfig.endpointID;
             }
 
-            if (sdkConfig.assignNativeAssetID != OptionalBool.None)
+            if (sdkConfig.assignNativeAssetID != OptionalBool.NotAssigned)
             {
                 sdkProxy.AssignNativeAssetID = sdkConfig.assignNativeAssetID.IsTrue();
             }

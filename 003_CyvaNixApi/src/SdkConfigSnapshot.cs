@@ -50,8 +50,8 @@ namespace CyvaNix.Api
         {
             return new Dictionary<string, Func<bool>>
                 {
-                    { nameof(debugRequests), () =>  other.debugRequests == OptionalBool.None || other.debugRequests.IsTrue() == debugRequests },
-                    { nameof(assignNativeAssetID), () => other.assignNativeAssetID == OptionalBool.None || other.assignNativeAssetID.IsTrue() == assignNativeAssetID },
+                    { nameof(debugRequests), () =>  other.debugRequests == OptionalBool.NotAssigned || other.debugRequests.IsTrue() == debugRequests },
+                    { nameof(assignNativeAssetID), () => other.assignNativeAssetID == OptionalBool.NotAssigned || other.assignNativeAssetID.IsTrue() == assignNativeAssetID },
                     { nameof(logLevel), () => !other.logLevel.enabled || other.logLevel.value == logLevel },
                     { nameof(SdkConfig.timeout), () => !other.timeout.enabled || Math.Abs(other.timeout.value - timeoutSeconds) < 0.001 },
                     { nameof(SdkConfig.adRequestTimeout), () => !other.adRequestTimeout.enabled || Math.Abs(other.adRequestTimeout.value - adRequestTimeoutSeconds) < 0.001 },

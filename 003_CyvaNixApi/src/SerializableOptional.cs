@@ -47,7 +47,7 @@ namespace CyvaNix.Api
 		/// discarded if <see cref="enabled"/> is <c>false</c>.</param>
 		/// <returns>A new nullable instance. Its <c>value</c> will be <c>null</c> if the given serializable
 		/// optional object's <see cref="enabled"/> is <c>false</c>.</returns>
-		public static explicit operator T?(SerializableOptional<T> optional)
+		public static implicit operator T?(SerializableOptional<T> optional)
 		{
 			// When disabled, any leftover value in the field is ignored and null is returned.
 			return optional.enabled ? optional.value : (T?) null;
@@ -78,5 +78,15 @@ namespace CyvaNix.Api
 			// Disabled instances all hash to 0, matching Equals, which ignores their values.
 			return enabled ? HashCode.Combine(enabled, value) : 0;
 		}
+	}
+
+	internal static class SerializableOptionalExtensions
+	{
+		/// <summary>
+		/// Disabled values are not sent, so they have nothing to report. Counts, lengths, sizes
+		/// and the 0-based sequence all accept zero; only a negative value is flagged.
+		/// </summary>
+		internal static string Warning(this SerializableOptional<int> optional)
+			=> optional.enabled && optional.value < 0 ? $"Negative value ({optional.value})." : null;
 	}
 }

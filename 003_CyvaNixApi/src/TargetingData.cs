@@ -81,7 +81,7 @@ namespace CyvaNix.Api
                     { nameof(storeURL), () => storeURL == other.storeURL },
                     { nameof(itunesID), () => isNotIOS || itunesID == other.itunesID },
                     { nameof(sourceApp), () => isNotIOS || sourceApp == other.sourceApp },
-                    { nameof(isSubjectToCOPPA), () => isSubjectToCOPPA == OptionalBool.None || isSubjectToCOPPA == other.isSubjectToCOPPA },
+                    { nameof(isSubjectToCOPPA), () => isSubjectToCOPPA == OptionalBool.NotAssigned || isSubjectToCOPPA == other.isSubjectToCOPPA },
                 }
                 .Where(x => x.Value() == false)
                 .Select(x => x.Key)

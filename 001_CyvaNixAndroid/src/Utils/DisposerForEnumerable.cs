@@ -56,4 +56,17 @@ namespace CyvaNix.Android.Utils
             }
         }
     }
+
+    internal static class DisposerForEnumerableExtensions
+    {
+        /// <summary>
+        /// A null sequence has nothing to dispose, so it gives no disposer.
+        /// </summary>
+        public static DisposerForEnumerable? AsDisposableEnumerable(
+            this IEnumerable<IDisposable> enumerableOfDisposables,
+            [CallerFilePath] string filePath = "", [CallerLineNumber] int lineNumber = 0)
+            => enumerableOfDisposables is null
+                ? null
+                : new DisposerForEnumerable(enumerableOfDisposables, filePath, lineNumber);
+    }
 }

@@ -24,8 +24,8 @@ namespace CyvaNix.Android.Native.Request
                     AssetData.DataType.Phone => "PHONE",
                     AssetData.DataType.Address => "ADDRESS",
                     AssetData.DataType.Description2 => "DESC2",
-                    AssetData.DataType.DisplayUrl => "DESPLAYURL",
-                    AssetData.DataType.CTAText => "CTATEXT",
+                    AssetData.DataType.DisplayURL => "DESPLAYURL",
+                    AssetData.DataType.CallToAction => "CTATEXT",
                     AssetData.DataType.Custom => "CUSTOM",
                     _ => null
                 });

@@ -13,9 +13,9 @@ namespace CyvaNix.Android.Native.Request
                 eventType => eventType switch
                 {
                     EventTracker.EventType.Impression => "IMPRESSION",
-                    EventTracker.EventType.ViewableMrc50 => "VIEWABLE_MRC50",
-                    EventTracker.EventType.ViewableMrc100 => "VIEWABLE_MRC100",
-                    EventTracker.EventType.ViewableVideo50 => "VIEWABLE_VIDEO50",
+                    EventTracker.EventType.ViewableImpression50 => "VIEWABLE_MRC50",
+                    EventTracker.EventType.ViewableImpression100 => "VIEWABLE_MRC100",
+                    EventTracker.EventType.ViewableVideoImpression50 => "VIEWABLE_VIDEO50",
                     EventTracker.EventType.Custom => "CUSTOM",
                     _ => null
                 });

@@ -20,14 +20,14 @@ namespace CyvaNix.Android.Native.Request
                     obj = null;
                     break;
 
-                case ExtSlot.Mode.Object:
+                case ExtSlot.Mode.Single:
                     var jsonString = dataType.JsonString;
                     // Object and Array modes use different Java JSON types; sending array text
                     // through the object converter would not produce a JSON array.
                     obj = jsonString != null ? JavaJsonUtils.ToJavaJsonObject(jsonString) : null;
                     break;
 
-                case ExtSlot.Mode.Array:
+                case ExtSlot.Mode.Multiple:
                     var arrJsonString = dataType.JsonString;
                     obj = arrJsonString != null ? JavaJsonUtils.ToJavaJsonArray(arrJsonString) : null;
                     break;

@@ -86,17 +86,17 @@ namespace CyvaNix.Android.Native.Request
                 }
 
                 // A None value leaves the flag untouched; only explicit true or false is sent.
-                if (value.assetUrlSupport != OptionalBool.None)
+                if (value.assetUrlSupport != OptionalBool.NotAssigned)
                 {
                     Call<AndroidJavaObject>("setAUrlSupport", value.assetUrlSupport.IsTrue()).Dispose();
                 }
 
-                if (value.dUrlSupport != OptionalBool.None)
+                if (value.dUrlSupport != OptionalBool.NotAssigned)
                 {
                     Call<AndroidJavaObject>("setDUrlSupport", value.dUrlSupport.IsTrue()).Dispose();
                 }
 
-                if (value.privacy != OptionalBool.None)
+                if (value.privacy != OptionalBool.NotAssigned)
                 {
                     Call<AndroidJavaObject>("setPrivacy", value.privacy.IsTrue()).Dispose();
                 }

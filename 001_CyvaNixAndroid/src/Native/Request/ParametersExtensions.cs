@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using CyvaNix.Api.Native.Data.Request.Parameters;
+using static CyvaNix.Api.Native.Data.Request.Parameters;
 using UnityEngine;
 
 namespace CyvaNix.Android.Native.Request
@@ -15,13 +15,13 @@ namespace CyvaNix.Android.Native.Request
             "com.dorralix.sdk.api.adunits.nativead.request.NativeContextType",
             c => new Dictionary<ContextType, string>()
         {
-            [ContextType.Unknown] = null,
-            [ContextType.ContentCentric] = "CONTENT_CENTRIC",
-            [ContextType.SocialCentric] = "SOCIAL_CENTRIC",
+            [ContextType.None] = null,
+            [ContextType.Content] = "CONTENT_CENTRIC",
+            [ContextType.Social] = "SOCIAL_CENTRIC",
             [ContextType.Product] = "PRODUCT",
             [ContextType.Custom] = "CUSTOM"
         }.TryGetValue(c, out var name) ? name : null,
-            ContextType.Unknown
+            ContextType.None
         );
 
         /// <summary>
@@ -49,22 +49,22 @@ namespace CyvaNix.Android.Native.Request
            "com.dorralix.sdk.api.adunits.nativead.request.NativeContextSubtype",
            c => new Dictionary<ContextSubType, string>()
            {
-               [ContextSubType.Unknown] = null,
+               [ContextSubType.None] = null,
                [ContextSubType.General] = "GENERAL",
                [ContextSubType.Article] = "ARTICAL",
                [ContextSubType.Video] = "VIDEO",
                [ContextSubType.Audio] = "AUDIO",
                [ContextSubType.Image] = "IMAGE",
                [ContextSubType.UserGenerated] = "USER_GENERATED",
-               [ContextSubType.GeneralSocial] = "GENERAL_SOCIAL",
+               [ContextSubType.Social] = "GENERAL_SOCIAL",
                [ContextSubType.Email] = "EMAIL",
-               [ContextSubType.ChatIm] = "CHAT_IM",
-               [ContextSubType.Selling] = "SELLING",
-               [ContextSubType.ApplicationStore] = "APPLICATION_STORE",
-               [ContextSubType.ProductReviewSites] = "PRODUCT_REVIEW_SITES",
+               [ContextSubType.ChatInstantMessage] = "CHAT_IM",
+               [ContextSubType.SellingProduct] = "SELLING",
+               [ContextSubType.AppStore] = "APPLICATION_STORE",
+               [ContextSubType.ReviewSite] = "PRODUCT_REVIEW_SITES",
                [ContextSubType.Custom] = "CUSTOM"
            }.TryGetValue(c, out var name) ? name : null,
-            ContextSubType.Unknown
+            ContextSubType.None
        );
 
         public static AndroidJavaObject ToJavaObject(this ContextSubType contextSubType)
@@ -84,14 +84,14 @@ namespace CyvaNix.Android.Native.Request
           "com.dorralix.sdk.api.adunits.nativead.request.NativePlacementType",
           p => new Dictionary<PlacementType, string>()
           {
-              [PlacementType.Unknown] = null,
-              [PlacementType.ContentFeed] = "CONTENT_FEED",
-              [PlacementType.ContentAtomicUnit] = "CONTENT_ATOMIC_UNIT",
-              [PlacementType.OutsideCoreContent] = "OUTSIDE_CORE_CONTENT",
+              [PlacementType.None] = null,
+              [PlacementType.FeedContent] = "CONTENT_FEED",
+              [PlacementType.AtomicContent] = "CONTENT_ATOMIC_UNIT",
+              [PlacementType.OutsideContent] = "OUTSIDE_CORE_CONTENT",
               [PlacementType.RecommendationWidget] = "RECOMMENDATION_WIDGET",
               [PlacementType.Custom] = "CUSTOM"
           }.TryGetValue(p, out var name) ? name : null,
-           PlacementType.Unknown
+           PlacementType.None
          );
 
         public static AndroidJavaObject ToJavaObject(this PlacementType placementType)

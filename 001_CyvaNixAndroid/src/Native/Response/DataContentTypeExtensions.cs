@@ -24,17 +24,17 @@ namespace CyvaNix.Android.Native.Response
             {
                 return dataType switch
                 {
-                    DataContentType.SponsoredBy => "SPONSORED_BY",
+                    DataContentType.Sponsored => "SPONSORED_BY",
                     DataContentType.Description => "DESCRIPTION",
                     DataContentType.Rating => "RATING",
-                    DataContentType.Reviews => null,
+                    DataContentType.DisplayURL => null,
                     DataContentType.Likes => null,
                     DataContentType.Downloads => null,
                     DataContentType.Price => null,
                     DataContentType.SalePrice => null,
                     DataContentType.Phone => null,
                     DataContentType.Address => null,
-                    DataContentType.Body => null,
+                    DataContentType.Description2 => null,
                     DataContentType.CallToAction => "CALL_TO_ACTION",
                     DataContentType.Custom => "CUSTOM",
                     _ => null,

@@ -25,7 +25,7 @@ namespace CyvaNix.Android.Native.Response
                 return imageType switch
                 {
                     ImageContentType.Icon => "ICON",
-                    ImageContentType.MainImage => "MAIN_IMAGE",
+                    ImageContentType.Main => "MAIN_IMAGE",
                     ImageContentType.Custom => "CUSTOM",
                     _ => null,
                 };

@@ -13,7 +13,7 @@ namespace CyvaNix.iOS.Interop.Data
         {
             switch (adElementPosition)
             {
-                case AdElementPosition.Undefined: return AdElementPositionInSDK.Undefined;
+                case AdElementPosition.None: return AdElementPositionInSDK.Undefined;
                 case AdElementPosition.TopLeft: return AdElementPositionInSDK.TopLeft;
                 case AdElementPosition.TopCenter: return AdElementPositionInSDK.TopCenter;
                 case AdElementPosition.TopRight: return AdElementPositionInSDK.TopRight;

@@ -15,7 +15,8 @@ namespace CyvaNix.iOS.Interop.Data
                 return null;
             return new AdReward(
                 rewardType,
-                (int)count
+                (int)count,
+                null
             );
         }
     }

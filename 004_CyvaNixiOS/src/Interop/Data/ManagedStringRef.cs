@@ -1,5 +1,4 @@
 using System;
-using Dorralix.Common.Logging;
 using JetBrains.Annotations;
 using UnityEngine;
 

@@ -17,6 +17,7 @@ namespace System.Runtime.CompilerServices
                     | AttributeTargets.ReturnValue, AllowMultiple = false, Inherited = false)]
     internal sealed partial class NullableAttribute : Attribute
     {
+        public readonly byte[] NullableFlags;
         /// <summary>
         /// Flags are stored as an array even for a single value, so readers handle one shape.
         /// </summary>
@@ -31,6 +32,7 @@ namespace System.Runtime.CompilerServices
                     | AttributeTargets.Struct, AllowMultiple = false, Inherited = false)]
     internal sealed partial class NullableContextAttribute : Attribute
     {
+        public readonly byte Flag;
         /// <summary>
         /// One flag sets the default nullability for everything within the annotated member or
         /// type.

@@ -9,7 +9,7 @@ namespace CyvaNix.iOS.Interop.NativePlugin.Native
 	static class AdUnit
 	{
         [DllImport("__Internal")]
-		public static extern SafeAdUnitHandle APSFUNewNativeAdUnit(Data.Native.AdUnitDataInSDK adUnitData);
+		public static extern SafeAdUnitHandle APSFUNewNativeAdUnit(Interop.Data.Native.AdUnitDataInSDK adUnitData);
 
         [DllImport("__Internal")]
 		public static extern void APSFULoadNativeAd(SafeAdUnitHandle handle, IDForCallbacks idForCallbacks);
