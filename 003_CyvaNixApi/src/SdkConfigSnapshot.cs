@@ -75,9 +75,9 @@ namespace CyvaNix.Api
                             {
                                 var externalUserId = other.externalUserIds[i];
                                 // Compared position by position, so the same IDs in a different
-                                // order count as unequal. Only the snapshot entry passes through
-                                // WithoutDefaults.
-                                if (externalUserId.Equals(externalUserIds[i].WithoutDefaults) == false)
+                                // order count as unequal. Both entries pass through
+                                // WithoutDefaults, as Apply sends the config's that way.
+                                if (externalUserId.WithoutDefaults.Equals(externalUserIds[i].WithoutDefaults) == false)
                                 {
                                     return false;
                                 }

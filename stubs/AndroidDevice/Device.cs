@@ -55,7 +55,7 @@ namespace AndroidDevice
             if (string.IsNullOrEmpty(PlacementOrEndpoint))
             {
                 _loaded = false;
-                Raise("onAdFailed", new java.lang.Throwable("Failed to load: neither placement ID nor endpoint ID is set."));
+                Raise("onAdFailed", new java.lang.Throwable("Ad request failed.", new java.lang.Throwable("Neither placement ID nor endpoint ID is set.")));
                 return;
             }
             _loaded = true;

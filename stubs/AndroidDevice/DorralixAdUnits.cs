@@ -49,12 +49,12 @@ namespace com.dorralix.sdk.api.adunits
         public void setInterstitialAdUnitListener(AndroidJavaProxy listener) => Listener = listener;
         public void setAdUnitFormats(java.util.HashSet formats) => Settings["adUnitFormats"] = formats;
         public void setSkipButtonArea(double area) => Settings["skipButtonArea"] = area;
-        public void setSkipButtonPosition(utils.DorralixPosition position) => Settings["skipButtonPosition"] = position;
+        public void setSkipButtonPosition(utils.DorralixPosition? position) => Settings["skipButtonPosition"] = position;
         public void setSkipDelay(int delay) => Settings["skipDelay"] = delay;
         public void setIsMuted(bool muted) => Settings["muted"] = muted;
         public void setIsSoundButtonVisible(bool visible) => Settings["soundButtonVisible"] = visible;
         public void setCloseButtonArea(double area) => Settings["closeButtonArea"] = area;
-        public void setCloseButtonPosition(utils.DorralixPosition position) => Settings["closeButtonPosition"] = position;
+        public void setCloseButtonPosition(utils.DorralixPosition? position) => Settings["closeButtonPosition"] = position;
 
         protected override void Raise(string callback, params object[] args) =>
             Listener?.Invoke(callback, new object[] { this }.Concat(args).ToArray());
@@ -71,7 +71,7 @@ namespace com.dorralix.sdk.api.adunits
         public void setIsMuted(bool muted) => Settings["muted"] = muted;
         public void setIsSoundButtonVisible(bool visible) => Settings["soundButtonVisible"] = visible;
         public void setCloseButtonArea(double area) => Settings["closeButtonArea"] = area;
-        public void setCloseButtonPosition(utils.DorralixPosition position) => Settings["closeButtonPosition"] = position;
+        public void setCloseButtonPosition(utils.DorralixPosition? position) => Settings["closeButtonPosition"] = position;
 
         /// <summary>The viewer earns one reward per view, named after the placement that served it.</summary>
         protected override void OnDisplayed() =>
@@ -99,7 +99,7 @@ namespace com.dorralix.sdk.unity.bridge.api
         public bool Hidden { get; private set; } = true;
         public bool Destroyed { get; private set; }
 
-        public void setAdUnitFormat(com.dorralix.sdk.api.adunits.utils.DorralixAdUnitFormat format) => Settings["adUnitFormat"] = format;
+        public void setAdUnitFormat(com.dorralix.sdk.api.adunits.utils.DorralixAdUnitFormat? format) => Settings["adUnitFormat"] = format;
         public AnchoredAdPosition getAnchoredAdPosition() => _anchoredAdPosition;
         public void setAnchoredAdPosition(AnchoredAdPosition position) => _anchoredAdPosition = position;
         public com.dorralix.sdk.api.adunits.utils.DorralixBannerAdPosition getAdPosition() => _adPosition;

@@ -62,7 +62,7 @@ namespace com.dorralix.sdk.api.adunits.nativead.request
 {
     public sealed class DorralixNativeAdConfig
     {
-        internal readonly Dictionary<string, object> Values;
+        public readonly Dictionary<string, object> Values;
         internal DorralixNativeAdConfig(Dictionary<string, object> values) => Values = values;
         public List<object> Assets => Values.TryGetValue("assets", out var assets) ? ((ArrayList)assets).Items : null;
         public object this[string name] => Values.TryGetValue(name, out var value) ? value : null;

@@ -167,7 +167,7 @@ namespace UnityEngine
         }
 
         private static bool Fits(Type parameterType, object arg) =>
-            arg is null ? !parameterType.IsValueType || Nullable.GetUnderlyingType(parameterType) != null : parameterType.IsInstanceOfType(arg);
+            arg is null ? !parameterType.IsValueType || Nullable.GetUnderlyingType(parameterType) != null : (Nullable.GetUnderlyingType(parameterType) ?? parameterType).IsInstanceOfType(arg);
 
         private static object Run(Func<object> call)
         {
