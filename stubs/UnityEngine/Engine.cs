@@ -7,8 +7,6 @@ namespace UnityEngine
     /// <summary>Unity's numbers for the platforms that CyvaNix tells apart.</summary>
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
         LinuxEditor = 16,
@@ -24,9 +22,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-        public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
     }
 
     /// <summary>

@@ -58,7 +58,8 @@ static double bid_price;
 
 static char *copy(const char *s) { return s ? strdup(s) : NULL; }
 static void replace(char **slot, const char *s) { free(*slot); *slot = copy(s); }
-static ManagedStringRef managed(const char *s) { return string_factory(s); }
+/* Before the managed side installs its factory there is no string to hand back: 0 reads as null. */
+static ManagedStringRef managed(const char *s) { return string_factory ? string_factory(s) : 0; }
 
 void APSFUInstallManagedCallbacks(ManagedStringFactory factory, EventCallbacks eventCallbacks)
 {
