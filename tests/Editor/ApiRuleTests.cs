@@ -81,15 +81,41 @@ namespace CyvaNix.Tests
             Assert.Equal(new[] { "isSubjectToCOPPA" }, set.UnequalFields(unset));
         }
 
-        [Fact]
-        public void TargetingApplyAlwaysWritesCoppaAndSendsIdsWithoutBlanks()
+        private sealed class AndroidLikeTargetingProxy : ITargetingProxy
         {
-            Dorralix.Targeting.IsSubjectToCOPPA = true;
+            private readonly List<string> _keywords = new List<string> { "old" };
+            public string UserCustomData { get; set; } = "old";
+            public IEnumerable<ExternalUserID> ExternalUserIds { get; set; }
+            public string UserExtJson { get; set; }
+            public string PublisherName { get; set; }
+            public string SourceApp { get; set; }
+            public string StoreURL { get; set; }
+            public string Domain { get; set; }
+            public string ItunesID { get => throw new PlatformNotSupportedException(); set { } }
+            public Vector2? Coordinate { get; set; }
+            public bool? IsSubjectToCOPPA { get; set; } = true;
+            public IEnumerable<string> Keywords => _keywords;
+            public void AddKeyword(string keyword) => _keywords.Add(keyword);
+        }
 
-            Dorralix.Targeting.Apply(new TargetingData { externalUserIds = new List<ExternalUserID> { new ExternalUserID { source = "s", identifier = "" } } });
+        [Fact]
+        public void TargetingApplyKeepsWhatIsUnsetButCoppaAndSnapshotSkipsUnsupportedFields()
+        {
+            var proxy = new AndroidLikeTargetingProxy();
 
-            Assert.Null(Dorralix.Targeting.IsSubjectToCOPPA);
-            Assert.Null(Dorralix.Targeting.TakeSnapshot().externalUserIds.Single().identifier);
+            proxy.Apply(new TargetingData
+            {
+                userCustomData = " ",
+                keywords = new List<string> { "new", "" },
+                externalUserIds = new List<ExternalUserID> { new ExternalUserID { source = "s", identifier = "" } },
+            });
+            var snapshot = proxy.TakeSnapshot();
+
+            Assert.Null(proxy.IsSubjectToCOPPA);
+            Assert.Equal("old", snapshot.userCustomData);
+            Assert.Equal(new[] { "old", "new" }, snapshot.keywords);
+            Assert.Null(snapshot.externalUserIds.Single().identifier);
+            Assert.Null(snapshot.itunesID);
         }
 
         [Fact]

@@ -71,7 +71,7 @@ namespace CyvaNix.Tests
                 storeURL = "https://store.invalid/app",
                 coordinate = new Vector2(48.1f, 11.5f),
                 isSubjectToCOPPA = OptionalBool.True,
-                keywords = new List<string> { "racing" },
+                keywords = new List<string> { "racing", "k1", "k2" },
             };
 
             Dorralix.Targeting.Apply(data);
