@@ -72,6 +72,7 @@ namespace CyvaNix.Tests
                 coordinate = new Vector2(48.1f, 11.5f),
                 isSubjectToCOPPA = OptionalBool.True,
                 keywords = new List<string> { "racing", "k1", "k2" },
+                externalUserIds = new List<ExternalUserID> { new ExternalUserID { source = "c.com", identifier = "3" } },
             };
 
             Dorralix.Targeting.Apply(data);
