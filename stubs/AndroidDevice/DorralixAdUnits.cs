@@ -40,17 +40,10 @@ namespace com.dorralix.sdk.api.adunits
     {
     }
 
-    public sealed class DorralixInterstitialAdUnit : AdUnit
+    /// <summary>What the interstitial and rewarded units share; their listeners get the unit first.</summary>
+    public abstract class ModalAdUnit : AdUnit
     {
-        public DorralixInterstitialAdUnit(android.app.Activity activity)
-        {
-        }
-
-        public void setInterstitialAdUnitListener(AndroidJavaProxy listener) => Listener = listener;
         public void setAdUnitFormats(java.util.HashSet formats) => Settings["adUnitFormats"] = formats;
-        public void setSkipButtonArea(double area) => Settings["skipButtonArea"] = area;
-        public void setSkipButtonPosition(utils.DorralixPosition? position) => Settings["skipButtonPosition"] = position;
-        public void setSkipDelay(int delay) => Settings["skipDelay"] = delay;
         public void setIsMuted(bool muted) => Settings["muted"] = muted;
         public void setIsSoundButtonVisible(bool visible) => Settings["soundButtonVisible"] = visible;
         public void setCloseButtonArea(double area) => Settings["closeButtonArea"] = area;
@@ -60,25 +53,29 @@ namespace com.dorralix.sdk.api.adunits
             Listener?.Invoke(callback, new object[] { this }.Concat(args).ToArray());
     }
 
-    public sealed class DorralixRewardedAdUnit : AdUnit
+    public sealed class DorralixInterstitialAdUnit : ModalAdUnit
+    {
+        public DorralixInterstitialAdUnit(android.app.Activity activity)
+        {
+        }
+
+        public void setInterstitialAdUnitListener(AndroidJavaProxy listener) => Listener = listener;
+        public void setSkipButtonArea(double area) => Settings["skipButtonArea"] = area;
+        public void setSkipButtonPosition(utils.DorralixPosition? position) => Settings["skipButtonPosition"] = position;
+        public void setSkipDelay(int delay) => Settings["skipDelay"] = delay;
+    }
+
+    public sealed class DorralixRewardedAdUnit : ModalAdUnit
     {
         public DorralixRewardedAdUnit(android.app.Activity activity)
         {
         }
 
         public void setRewardedAdUnitListener(AndroidJavaProxy listener) => Listener = listener;
-        public void setAdUnitFormats(java.util.HashSet formats) => Settings["adUnitFormats"] = formats;
-        public void setIsMuted(bool muted) => Settings["muted"] = muted;
-        public void setIsSoundButtonVisible(bool visible) => Settings["soundButtonVisible"] = visible;
-        public void setCloseButtonArea(double area) => Settings["closeButtonArea"] = area;
-        public void setCloseButtonPosition(utils.DorralixPosition? position) => Settings["closeButtonPosition"] = position;
 
         /// <summary>The viewer earns one reward per view, named after the placement that served it.</summary>
         protected override void OnDisplayed() =>
             Raise("onReward", new DorralixReward(PlacementOrEndpoint, ShowCount, new org.json.JSONObject($"{{\"views\":{ShowCount}}}")));
-
-        protected override void Raise(string callback, params object[] args) =>
-            Listener?.Invoke(callback, new object[] { this }.Concat(args).ToArray());
     }
 }
 

@@ -169,7 +169,7 @@ namespace UnityEngine
         private static bool Fits(Type parameterType, object arg) =>
             arg is null ? !parameterType.IsValueType || Nullable.GetUnderlyingType(parameterType) != null : (Nullable.GetUnderlyingType(parameterType) ?? parameterType).IsInstanceOfType(arg);
 
-        private static object Run(Func<object> call)
+        internal static object Run(Func<object> call)
         {
             try
             {
@@ -213,15 +213,7 @@ namespace UnityEngine
 
             var parameters = method.GetParameters();
             var wrapped = args.Select((a, i) => parameters[i].ParameterType == typeof(AndroidJavaObject) ? AndroidJavaObject.Wrap(a) : a).ToArray();
-            try
-            {
-                return (AndroidJavaObject)AndroidJavaObject.Wrap(method.Invoke(this, wrapped));
-            }
-            catch (TargetInvocationException e) when (e.InnerException != null)
-            {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                throw;
-            }
+            return (AndroidJavaObject)AndroidJavaObject.Wrap(AndroidJavaObject.Run(() => method.Invoke(this, wrapped)));
         }
     }
 }
