@@ -45,12 +45,11 @@ namespace CyvaNix.Android
                 // A null sequence yields a null array, and the native setter receives null.
                 AndroidJavaObject[]? javaAdSizes = value?.Select(AdSizeExtensions.ToJavaObject).ToArray();
                 // The Java size objects stay alive until the native call returns and are released
-                // right after it.
-                DisposerForEnumerable? disposer = (javaAdSizes as AndroidJavaObject[]).AsDisposableEnumerable();
+                // right after it, even when it throws. The array is the one Java varargs argument.
+                using (DisposerForEnumerable? disposer = (javaAdSizes as AndroidJavaObject[]).AsDisposableEnumerable())
                 {
-                    this._javaAdUnit.Call<AndroidJavaObject>("setAdSizes", javaAdSizes);
+                    this._javaAdUnit.Call("setAdSizes", new object[] { javaAdSizes });
                 }
-                disposer?.Dispose();
             }
         }
 

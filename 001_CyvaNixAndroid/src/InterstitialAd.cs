@@ -47,12 +47,11 @@ namespace CyvaNix.Android
             set
             {
                 var javaAdSizes = value?.Select(AdSizeExtensions.ToJavaObject).ToArray();
-                // The converted sizes are released only after the native setter returns.
-                var disposer = (javaAdSizes as AndroidJavaObject[]).AsDisposableEnumerable();
+                // The converted sizes are released only after the native setter returns or throws.
+                using (var disposer = (javaAdSizes as AndroidJavaObject[]).AsDisposableEnumerable())
                 {
-                    _javaAdUnit.Call<AndroidJavaObject>("setAdSizes", javaAdSizes);
+                    _javaAdUnit.Call("setAdSizes", new object[] { javaAdSizes });
                 }
-                disposer?.Dispose();
             }
         }
         public double SkipButtonArea { set => _javaAdUnit.Call("setSkipButtonArea", value); }

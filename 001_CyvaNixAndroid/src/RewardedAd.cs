@@ -46,11 +46,10 @@ namespace CyvaNix.Android
             set
             {
                 var javaAdSizes = value?.Select(AdSizeExtensions.ToJavaObject).ToArray();
-                var disposer = (javaAdSizes as AndroidJavaObject[]).AsDisposableEnumerable();
+                using (var disposer = (javaAdSizes as AndroidJavaObject[]).AsDisposableEnumerable())
                 {
-                    this._javaAdUnit.Call<AndroidJavaObject>("setAdSizes", javaAdSizes);
+                    this._javaAdUnit.Call("setAdSizes", new object[] { javaAdSizes });
                 }
-                disposer?.Dispose();
             }
         }
         public bool Muted { set => _javaAdUnit.Call("setIsMuted", value); }

@@ -44,9 +44,10 @@ namespace CyvaNix.Android
             [param: AllowNull]
             set => WithTargeting(targeting =>
             {
+                // The stored IDs become the assigned list; null or empty leaves none.
+                targeting.CallStatic("clearStoredExternalUserIds");
                 if (value == null)
                 {
-                    targeting.CallStatic("clearStoredExternalUserIds");
                     return;
                 }
                 foreach (var externalUserId in value)

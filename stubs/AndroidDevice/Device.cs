@@ -46,7 +46,7 @@ namespace AndroidDevice
 
         public void setPlacementId(string placementId) => _placementId = placementId;
         public void setEndpointId(string endpointId) => _endpointId = endpointId;
-        public void setAdSizes(params com.dorralix.sdk.api.adunits.utils.DorralixAdSize[] adSizes) => AdSizes = adSizes;
+        public void setAdSizes(com.dorralix.sdk.api.adunits.utils.DorralixAdSize[] adSizes) => AdSizes = adSizes;
         public bool isLoaded() => _loaded;
         protected string PlacementOrEndpoint => string.IsNullOrEmpty(_placementId) ? _endpointId : _placementId;
 

@@ -81,7 +81,13 @@ namespace java.util
 
     public static class EnumSet
     {
-        public static HashSet of(params object[] values) => new HashSet(values);
+        // Java's overloads: one to five elements, then a first element and an array of the rest.
+        public static HashSet of(object e1) => new HashSet(new[] { e1 });
+        public static HashSet of(object e1, object e2) => new HashSet(new[] { e1, e2 });
+        public static HashSet of(object e1, object e2, object e3) => new HashSet(new[] { e1, e2, e3 });
+        public static HashSet of(object e1, object e2, object e3, object e4) => new HashSet(new[] { e1, e2, e3, e4 });
+        public static HashSet of(object e1, object e2, object e3, object e4, object e5) => new HashSet(new[] { e1, e2, e3, e4, e5 });
+        public static HashSet of(object first, object[] rest) => new HashSet(rest.Prepend(first));
         public static HashSet noneOf(System.Type enumClass) => new HashSet();
     }
 }

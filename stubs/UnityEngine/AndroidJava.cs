@@ -32,10 +32,10 @@ namespace UnityEngine
 
         private Type ClassType => JavaObject as Type ?? JavaObject.GetType();
 
-        public void Call(string methodName, params object[] args) => Invoke(JavaObject, ClassType, methodName, args);
-        public T Call<T>(string methodName, params object[] args) => FromJava<T>(Invoke(JavaObject, ClassType, methodName, args));
-        public void CallStatic(string methodName, params object[] args) => Invoke(null, ClassType, methodName, args);
-        public T CallStatic<T>(string methodName, params object[] args) => FromJava<T>(Invoke(null, ClassType, methodName, args));
+        public void Call(string methodName, params object[] args) => Invoke(JavaObject, ClassType, methodName, args, false);
+        public T Call<T>(string methodName, params object[] args) => FromJava<T>(Invoke(JavaObject, ClassType, methodName, args, true));
+        public void CallStatic(string methodName, params object[] args) => Invoke(null, ClassType, methodName, args, false);
+        public T CallStatic<T>(string methodName, params object[] args) => FromJava<T>(Invoke(null, ClassType, methodName, args, true));
         public T Get<T>(string fieldName) => FromJava<T>(GetField(JavaObject, ClassType, fieldName));
         public T GetStatic<T>(string fieldName) => FromJava<T>(GetField(null, ClassType, fieldName));
 
@@ -64,7 +64,21 @@ namespace UnityEngine
         };
 
         private static object[] Unwrap(object[] args) =>
-            (args ?? Array.Empty<object>()).Select(a => a is AndroidJavaObject o ? o.JavaObject : a).ToArray();
+            (args ?? Array.Empty<object>()).Select(a => a switch
+            {
+                AndroidJavaObject o => o.JavaObject,
+                AndroidJavaObject[] objects => JavaArray(objects.Select(o => o?.JavaObject).ToArray()),
+                _ => a,
+            }).ToArray();
+
+        /// <summary>An array of Java objects reaches Java as one array of their common class, else of Object.</summary>
+        private static Array JavaArray(object[] items)
+        {
+            var classes = items.Where(x => x != null).Select(x => x.GetType()).Distinct().ToList();
+            var array = Array.CreateInstance(classes.Count == 1 ? classes[0] : typeof(object), items.Length);
+            Array.Copy(items, array, items.Length);
+            return array;
+        }
 
         private static T FromJava<T>(object result)
         {
@@ -87,15 +101,16 @@ namespace UnityEngine
         {
             foreach (var constructor in type.GetConstructors())
             {
-                if (TryBind(constructor.GetParameters(), args, out var bound))
+                if (Binds(constructor.GetParameters(), args))
                 {
-                    return Run(() => constructor.Invoke(bound));
+                    return Run(() => constructor.Invoke(args));
                 }
             }
             throw new MissingMethodException($"java.lang.NoSuchMethodError: {type.FullName}.<init> with {args.Length} argument(s)");
         }
 
-        private static object Invoke(object target, Type type, string methodName, object[] args)
+        /// <summary>JNI finds a method by its whole signature, so a call that expects a result finds no void method.</summary>
+        private static object Invoke(object target, Type type, string methodName, object[] args, bool returnsValue)
         {
             var unwrapped = Unwrap(args);
             if (target != null && unwrapped.Length == 0 && !(target is Type))
@@ -111,11 +126,11 @@ namespace UnityEngine
             }
 
             var flags = BindingFlags.Public | BindingFlags.FlattenHierarchy | (target == null ? BindingFlags.Static : BindingFlags.Instance);
-            foreach (var method in type.GetMethods(flags).Where(m => m.Name == methodName))
+            foreach (var method in type.GetMethods(flags).Where(m => m.Name == methodName && !(returnsValue && m.ReturnType == typeof(void))))
             {
-                if (TryBind(method.GetParameters(), unwrapped, out var bound))
+                if (Binds(method.GetParameters(), unwrapped))
                 {
-                    return Run(() => method.Invoke(target, bound));
+                    return Run(() => method.Invoke(target, unwrapped));
                 }
             }
             throw new MissingMethodException($"java.lang.NoSuchMethodError: {type.FullName}.{methodName} with {unwrapped.Length} argument(s)");
@@ -134,37 +149,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Java signatures are exact: a primitive goes only to a parameter of its own type. A
-        /// trailing params array takes the remaining arguments (Java varargs).
+        /// Java signatures are exact: a primitive goes only to a parameter of its own type, and each
+        /// argument is one Java argument, so a varargs method takes its array as one argument.
         /// </summary>
-        private static bool TryBind(ParameterInfo[] parameters, object[] args, out object[] bound)
-        {
-            bound = null;
-            var isVarArgs = parameters.Length > 0 && parameters[parameters.Length - 1].IsDefined(typeof(ParamArrayAttribute));
-            if (parameters.Length == args.Length && parameters.Select((p, i) => Fits(p.ParameterType, args[i])).All(x => x))
-            {
-                bound = args;
-                return true;
-            }
-            if (!isVarArgs || args.Length < parameters.Length - 1)
-            {
-                return false;
-            }
-
-            var fixedCount = parameters.Length - 1;
-            var elementType = parameters[fixedCount].ParameterType.GetElementType();
-            var rest = args.Skip(fixedCount).ToArray();
-            if (!parameters.Take(fixedCount).Select((p, i) => Fits(p.ParameterType, args[i])).All(x => x) ||
-                !rest.All(a => Fits(elementType, a)))
-            {
-                return false;
-            }
-
-            var varArgs = Array.CreateInstance(elementType, rest.Length);
-            Array.Copy(rest, varArgs, rest.Length);
-            bound = args.Take(fixedCount).Append(varArgs).ToArray();
-            return true;
-        }
+        private static bool Binds(ParameterInfo[] parameters, object[] args) =>
+            parameters.Length == args.Length && parameters.Select((p, i) => Fits(p.ParameterType, args[i])).All(x => x);
 
         private static bool Fits(Type parameterType, object arg) =>
             arg is null ? !parameterType.IsValueType || Nullable.GetUnderlyingType(parameterType) != null : (Nullable.GetUnderlyingType(parameterType) ?? parameterType).IsInstanceOfType(arg);

@@ -70,10 +70,12 @@ namespace CyvaNix.Tests
 
             Dorralix.Targeting.Apply(data);
             var snapshot = Dorralix.Targeting.TakeSnapshot();
+            Dorralix.Targeting.ExternalUserIds = new[] { new ExternalUserID { source = "c.com", identifier = "3" } };
 
             Assert.Empty(data.UnequalFields(snapshot));
             Assert.Null(snapshot.itunesID);
             Assert.Equal(new Vector2(1.5f, -2), Dorralix.Targeting.Coordinate);
+            Assert.Equal("c.com", Dorralix.Targeting.ExternalUserIds.Single().source);
         }
 
         [Fact]
@@ -118,6 +120,7 @@ namespace CyvaNix.Tests
                 SkipButtonPosition = AdElementPosition.TopRight,
                 CloseButtonPosition = AdElementPosition.None,
                 SkipDelay = 5,
+                AdSizes = new[] { AdSize.Leaderboard },
             };
             var events = Record(interstitial);
 
@@ -136,12 +139,13 @@ namespace CyvaNix.Tests
             Assert.StartsWith("failed:Ad request failed.", events[1]);
             Assert.Equal(new[] { "loaded:", "displayed", "closed" }, events.Skip(2));
             Assert.Equal(2, ((java.util.HashSet)Device.Last<DorralixInterstitialAdUnit>().Settings["adUnitFormats"]).size());
+            Assert.Equal(728, Device.Last<DorralixInterstitialAdUnit>().AdSizes.Single().Width);
         }
 
         [Fact]
         public void RewardedShowGivesTheReward()
         {
-            using var rewarded = new RewardedAd { PlacementID = "level-end", Muted = true, CloseButtonArea = 0.3 };
+            using var rewarded = new RewardedAd { PlacementID = "level-end", Muted = true, CloseButtonArea = 0.3, AdSizes = new[] { AdSize.Banner } };
             var events = Record(rewarded);
             AdReward? reward = null;
             rewarded.OnReward += r => reward = r;
@@ -151,6 +155,7 @@ namespace CyvaNix.Tests
 
             Assert.Equal(new[] { "loaded:", "displayed", "reward:level-endx1" }, events);
             Assert.Equal("{\"views\":1}", reward?.ExtJsonString);
+            Assert.Equal(320, Device.Last<DorralixRewardedAdUnit>().AdSizes.Single().Width);
         }
 
         [Fact]

@@ -12,13 +12,14 @@ namespace CyvaNix.Android.Utils
 
         /// <summary>
         /// Each read returns a new activity reference that the caller must dispose; the class
-        /// handle itself is left undisposed.
+        /// handle is released before it returns.
         /// </summary>
         public static AndroidJavaObject UnityActivity
         {
             get
             {
-                return new AndroidJavaClass(JavaUnityPlayerClassName).GetStatic<AndroidJavaObject>("currentActivity");
+                using var unityPlayer = new AndroidJavaClass(JavaUnityPlayerClassName);
+                return unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             }
         }
 

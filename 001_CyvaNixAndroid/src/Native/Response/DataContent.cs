@@ -19,8 +19,8 @@ namespace CyvaNix.Android.Native.Response
         {
             get
             {
-                // The getType reference returned here is not disposed.
-                DataContentType? contentType = _javaObject.Call<AndroidJavaObject>("getType")?.ToDataContentType();
+                using var javaType = _javaObject.Call<AndroidJavaObject>("getType");
+                DataContentType? contentType = javaType?.ToDataContentType();
                 // An unknown or custom type falls back to the raw number, cast straight into the
                 // enum, so values outside the named members can appear.
                 bool shouldUseInt = contentType is null || contentType == DataContentType.Custom;

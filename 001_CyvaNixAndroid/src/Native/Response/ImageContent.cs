@@ -16,10 +16,16 @@ namespace CyvaNix.Android.Native.Response
         }
 
         /// <summary>
-        /// The getType reference returned here is not disposed, and an unrecognised Java type reads
-        /// as null.
+        /// An unrecognised Java type reads as null.
         /// </summary>
-        public ImageContentType? ImageType => _javaObject.Call<AndroidJavaObject>("getType")?.ToImageContentType();
+        public ImageContentType? ImageType
+        {
+            get
+            {
+                using var javaType = _javaObject.Call<AndroidJavaObject>("getType");
+                return javaType?.ToImageContentType();
+            }
+        }
         public string URL => _javaObject.Call<string>("getUrl");
 
         public void Dispose() => _javaObject.Dispose();
