@@ -94,7 +94,7 @@ namespace CyvaNix.Tests
         }
 
         [Fact]
-        public void InterstitialFailsToLoadAndShowAndStillReportsWhileDisposing()
+        public void InterstitialFailsToLoadAndShowAndDisposesSilently()
         {
             var interstitial = new InterstitialAd { SkipButtonArea = 0.5, Muted = true };
             var events = Record(interstitial);
@@ -106,11 +106,11 @@ namespace CyvaNix.Tests
 
             Assert.False(loaded);
             var failure = "failed:CyvaNix does not work on this platform.\nCustomized values (2) for IInterstitialAd: SkipButtonArea = 0.5, Muted = True.";
-            Assert.Equal(new[] { failure, failure, "loaded:", "clicked", "closed", "displayed" }, events);
+            Assert.Equal(new[] { failure, failure }, events);
         }
 
         [Fact]
-        public void RewardedFailsAndReportsItsPlaceholderRewardWhileDisposing()
+        public void RewardedFailsAndGivesNoRewardWhileDisposing()
         {
             var rewarded = new RewardedAd { EndpointID = "e1" };
             var events = Record(rewarded);
@@ -118,8 +118,7 @@ namespace CyvaNix.Tests
             rewarded.LoadAd();
             rewarded.Dispose();
 
-            Assert.StartsWith("failed:CyvaNix does not work on this platform.", events[0]);
-            Assert.Equal("reward:Dummyx1", events.Last());
+            Assert.StartsWith("failed:CyvaNix does not work on this platform.", Assert.Single(events));
         }
 
         [Fact]

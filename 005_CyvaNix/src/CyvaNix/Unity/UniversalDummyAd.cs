@@ -90,10 +90,9 @@ namespace CyvaNix.Unity
         public event Action<AdReward?> OnReward;
 
         /// <summary>
-        /// Raises every event that loading never raises, so handlers subscribed to them are not
-        /// left unused; OnAdFailed is not raised here.
+        /// Raises nothing: no ad ever loaded or showed, so no handler hears of one.
         /// </summary>
-        public void Dispose() { FireUnusedEvents(); }
+        public void Dispose() { }
 
         public void LoadAd() { OnAdFailed?.Invoke(new AdError { Message = FailMessage }); }
         /// <summary>
