@@ -100,7 +100,7 @@ namespace CyvaNix.Api
             debugRequests == other.debugRequests &&
             assignNativeAssetID == other.assignNativeAssetID &&
             logLevel == other.logLevel &&
-            Equals(externalUserIds, other.externalUserIds) &&
+            externalUserIds.SequenceEqual(other.externalUserIds) &&
             sdkVersion == other.sdkVersion &&
             omSdkVersion == other.omSdkVersion &&
             Math.Abs(timeoutSeconds - other.timeoutSeconds) < 1.0 &&
@@ -129,7 +129,10 @@ namespace CyvaNix.Api
             hashCode.Add(debugRequests);
             hashCode.Add(assignNativeAssetID);
             hashCode.Add(logLevel);
-            hashCode.Add(externalUserIds);
+            foreach (var externalUserId in externalUserIds)
+            {
+                hashCode.Add(externalUserId);
+            }
             hashCode.Add(sdkVersion);
             hashCode.Add(omSdkVersion);
             hashCode.Add(timeoutSeconds);

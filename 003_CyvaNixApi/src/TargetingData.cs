@@ -145,16 +145,20 @@ namespace CyvaNix.Api
             var hashCode = new HashCode();
             hashCode.Add(userCustomData);
             hashCode.Add(coordinate);
-            // Lists are hashed by count only, so element order does not change the hash.
-            hashCode.Add(keywords?.Count ?? 0);
-            hashCode.Add(externalUserIds?.Count ?? 0);
-            hashCode.Add(userExtJson.JsonString);
+            // Lists are compared as sets, so they are hashed by their count of distinct entries.
+            hashCode.Add(keywords?.Distinct().Count() ?? 0);
+            hashCode.Add(externalUserIds?.Select(x => x.WithoutDefaults).Distinct().Count() ?? 0);
             hashCode.Add(domain);
             hashCode.Add(publisherName);
             hashCode.Add(storeURL);
-            hashCode.Add(itunesID);
-            hashCode.Add(sourceApp);
-            hashCode.Add(isSubjectToCOPPA);
+            // As in UnequalFields, the iOS-only fields count only on iOS; isSubjectToCOPPA is left
+            // out, since NotAssigned on this side matches any value.
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
+            {
+                hashCode.Add(userExtJson.JsonString);
+                hashCode.Add(itunesID);
+                hashCode.Add(sourceApp);
+            }
             return hashCode.ToHashCode();
         }
     }

@@ -46,6 +46,8 @@ namespace CyvaNix.Tests
             var snapshot = new SdkConfigSnapshot(Dorralix.Sdk);
 
             Assert.Empty(snapshot.UnequalFields(config));
+            Assert.Equal(snapshot, new SdkConfigSnapshot(Dorralix.Sdk));
+            Assert.Equal(snapshot.GetHashCode(), new SdkConfigSnapshot(Dorralix.Sdk).GetHashCode());
             Assert.True(Dorralix.Sdk.DebugRequests);
             Assert.Equal(TimeSpan.FromSeconds(2.5), Dorralix.Sdk.Timeout);
             Assert.Null(Dorralix.Sdk.ExternalUserIds.Single().ext);

@@ -161,8 +161,8 @@ namespace CyvaNix.Api.Native.Data.Request
 		{
 			get
 			{
-				// None is named in the message. Any number outside the enum reaches the default
-				// arm, which prints the raw integer.
+				// None is named in the message. Any other number outside the enum and below Custom
+				// reaches the default arm, which prints the raw integer.
 				switch (dataType)
 				{
 					case DataType.None:
@@ -181,9 +181,9 @@ namespace CyvaNix.Api.Native.Data.Request
 					case DataType.Description2:
 					case DataType.DisplayURL:
 					case DataType.CallToAction:
-					// Only the listed values pass. Any other number, including ones between
-					// CallToAction and Custom, goes to the default arm.
-					case DataType.Custom:
+					// Only the listed values and the custom range from Custom on pass. Any other
+					// number, including ones between CallToAction and Custom, goes to the default arm.
+					case >= DataType.Custom:
 						break;
 					
 					default:

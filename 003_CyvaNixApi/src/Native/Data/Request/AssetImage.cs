@@ -113,8 +113,8 @@ namespace CyvaNix.Api.Native.Data.Request
 		{
 			get
 			{
-				// Same rule as AssetData.dataType: None and any unlisted number are reported, and
-				// the unlisted case uses the raw integer.
+				// Same rule as AssetData.dataType: None and any unlisted number below Custom are
+				// reported, and the unlisted case uses the raw integer.
 				switch (imageType)
 				{
 					case ImageType.None:
@@ -123,9 +123,9 @@ namespace CyvaNix.Api.Native.Data.Request
 					
 					case ImageType.Icon:
 					case ImageType.Main:
-					// Only exactly 500 passes as Custom; 2 and other unlisted numbers fall to
+					// 500 and above pass as custom types; 2 and other unlisted numbers fall to
 					// default.
-					case ImageType.Custom:
+					case >= ImageType.Custom:
 						break;
 					
 					default:
