@@ -12,8 +12,8 @@ namespace CyvaNix.Android
         public static readonly JavaEnum<AnchoredAdPosition> JavaAnchoredAdPosition =
             new JavaEnum<AnchoredAdPosition>(
                 "com.dorralix.sdk.unity.bridge.api.AnchoredAdPosition",
-                adFormat =>
-                    adFormat switch
+                anchoredAdPosition =>
+                    anchoredAdPosition switch
                     {
                         AnchoredAdPosition.BottomLeft => "BOTTOM_LEFT",
                         AnchoredAdPosition.Bottom => "BOTTOM",

@@ -21,18 +21,18 @@ namespace CyvaNix.Android
             {
                 foreach (var enumValue in enumValues)
                 {
-                    var enumName = javaEnum.ToJavaObject(enumValue);
-                    if (enumName != null)
+                    var javaEnumValue = javaEnum.ToJavaObject(enumValue);
+                    if (javaEnumValue != null)
                     {
-                        enums.Add(enumName);
+                        enums.Add(javaEnumValue);
                     }
                 }
-                using var enumSet = new AndroidJavaClass(JavaEnumSetClassName);
+                using var enumSetClass = new AndroidJavaClass(JavaEnumSetClassName);
                 // EnumSet.of cannot infer the element type from zero arguments, so an empty input
                 // uses noneOf with the enum class instead.
                 return enums.Count > 0
-                    ? enumSet.CallStatic<AndroidJavaObject>("of", enums.ToArray<object>())
-                    : enumSet.CallStatic<AndroidJavaObject>("noneOf", javaEnum.JavaClass);
+                    ? enumSetClass.CallStatic<AndroidJavaObject>("of", enums.ToArray<object>())
+                    : enumSetClass.CallStatic<AndroidJavaObject>("noneOf", javaEnum.JavaClass);
             }
         }
     }

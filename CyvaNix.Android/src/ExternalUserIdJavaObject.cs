@@ -22,16 +22,16 @@ namespace CyvaNix.Android
         {
             get
             {
-                using (var jsonObject = JavaExternalID.Call<AndroidJavaObject>("getAtype"))
+                using (var javaAType = JavaExternalID.Call<AndroidJavaObject>("getAtype"))
                 {
-                    using (var javaObject = JavaExternalID.Call<AndroidJavaObject>("getExt"))
+                    using (var javaExtMap = JavaExternalID.Call<AndroidJavaObject>("getExt"))
                     {
                         return new ExternalUserID
                         {
                             source = JavaExternalID.Call<string>("getSource"),
                             identifier = JavaExternalID.Call<string>("getIdentifier"),
-                            aType = JavaBoxedPrimitives.GetIntValue(jsonObject),
-                            ext = javaObject != null ? JavaJsonUtils.JavaMapToJsonString(javaObject) : null
+                            aType = JavaBoxedPrimitives.GetIntValue(javaAType),
+                            ext = javaExtMap != null ? JavaJsonUtils.JavaMapToJsonString(javaExtMap) : null
                         };
                     }
                 }
@@ -41,7 +41,7 @@ namespace CyvaNix.Android
         public ExternalUserIdJavaObject(ExternalUserID externalUserID)
         {
             // aType is sent only when enabled, otherwise the Java constructor receives null.
-            using var jsonObject = externalUserID.aType.enabled ? JavaBoxedPrimitives.ToJavaInteger(externalUserID.aType) : null;
+            using var javaAType = externalUserID.aType.enabled ? JavaBoxedPrimitives.ToJavaInteger(externalUserID.aType) : null;
             // A blank or whitespace-only ext is treated as absent, so no JSON parsing or map is
             // created.
             using var javaJsonObject = !string.IsNullOrWhiteSpace(externalUserID.ext)
@@ -64,7 +64,7 @@ namespace CyvaNix.Android
             JavaExternalID = new AndroidJavaObject(JavaClassName,
                 externalUserID.source ?? string.Empty,
                 externalUserID.identifier ?? string.Empty,
-                jsonObject,
+                javaAType,
                 javaMap?.JavaMapObject);
         }
 

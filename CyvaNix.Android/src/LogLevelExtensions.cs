@@ -11,8 +11,8 @@ namespace CyvaNix.Android
         public static readonly JavaEnum<CyvaNix.Api.LogLevel> JavaLogLevel =
             new JavaEnum<CyvaNix.Api.LogLevel>(
                 "com.dorralix.sdk.api.Dorralix$LogLevel",
-                adFormat =>
-                    adFormat switch {
+                logLevel =>
+                    logLevel switch {
                         CyvaNix.Api.LogLevel.None => "NONE",
                         CyvaNix.Api.LogLevel.Error => "ERROR",
                         CyvaNix.Api.LogLevel.Warning => "WARN",

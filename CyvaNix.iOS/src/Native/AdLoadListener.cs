@@ -12,7 +12,7 @@ namespace CyvaNix.iOS.Native
 {
     /// <summary>
     /// Waits for the global native load event with its own ID and turns the raw result into an
-    /// AdListener for the caller.
+    /// NativeAd for the caller.
     /// </summary>
     [Preserve]
     internal sealed class AdLoadListener : IDisposable
@@ -48,8 +48,8 @@ namespace CyvaNix.iOS.Native
             IDForCallbacks adCallbacksID = new IDForCallbacks(_idProvider.NextID);
             NativeAdListener.SafeRefHandle adHandle = NativeAdListener.APSFUNewNativeAdListener(
                 adCallbacksID, nativeAd);
-            // Ownership of the new AdListener passes to the callback, which must dispose it.
-            _callback(new AdListener(adCallbacksID, adHandle), error);
+            // Ownership of the new NativeAd passes to the callback, which must dispose it.
+            _callback(new NativeAd(adCallbacksID, adHandle), error);
         }
 
         public void Dispose()

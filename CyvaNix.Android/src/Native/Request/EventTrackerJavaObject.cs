@@ -23,9 +23,9 @@ namespace CyvaNix.Android.Native.Request
             using var javaTrackingMethodList = new JavaList();
             if (eventTracker.methods != null)
             {
-                foreach (var javaTrackingMethod in eventTracker.methods)
+                foreach (var trackingMethod in eventTracker.methods)
                 {
-                    using var nativeTrackingMethod = javaTrackingMethod.ToJavaObject();
+                    using var nativeTrackingMethod = trackingMethod.ToJavaObject();
                     // A method that maps to null is still added, as a null entry in the list.
                     javaTrackingMethodList.Add(nativeTrackingMethod);
                 }

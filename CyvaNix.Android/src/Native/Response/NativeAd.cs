@@ -54,10 +54,10 @@ namespace CyvaNix.Android.Native.Response
                 yield break;
             }
 
-            // The iterator is disposed when enumeration ends or is abandoned, while each converted
+            // The list wrapper is disposed when enumeration ends or is abandoned, while each converted
             // item still holds its own Java reference for the caller to dispose.
-            using var javaListIterator = new JavaList(javaList);
-            foreach (var javaObject in javaListIterator)
+            using var javaListWrapper = new JavaList(javaList);
+            foreach (var javaObject in javaListWrapper)
             {
                 yield return converter(javaObject);
             }
@@ -96,11 +96,11 @@ namespace CyvaNix.Android.Native.Response
         /// <inheritdoc />
         public bool RegisterView(GameObject container, IEnumerable<GameObject> clickableObjects)
         {
-            using var unityActivity = JavaActivity.UnityRootView;
+            using var unityRootView = JavaActivity.UnityRootView;
             // Passes this instance as the listener, which is how the click, impression and expiry
             // callbacks reach the events below. The container and clickable objects are not
             // forwarded.
-            return _javaObject.Call<bool>("registerView", unityActivity, null, this);
+            return _javaObject.Call<bool>("registerView", unityRootView, null, this);
         }
 
         /// <inheritdoc />

@@ -12,7 +12,7 @@ namespace CyvaNix.iOS.Interop.Data
         public sbyte isPriceNull;
         public double price;
 
-        public AdInfo? ToAdReward()
+        public AdInfo? ToAdInfo()
         {
             if (isNull == 0)
                 return null;

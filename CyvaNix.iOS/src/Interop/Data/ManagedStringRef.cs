@@ -10,19 +10,19 @@ namespace CyvaNix.iOS.Interop.Data
     /// </summary>
     internal readonly struct ManagedStringRef : IEquatable<ManagedStringRef>
     {
-        private readonly long _ManagedStringRef;
+        private readonly long _managedStringRef;
         
-        public ManagedStringRef(long managedStringRef) => _ManagedStringRef = managedStringRef;
+        public ManagedStringRef(long managedStringRef) => _managedStringRef = managedStringRef;
         
         public bool Equals(ManagedStringRef other) =>
-            _ManagedStringRef == other._ManagedStringRef;
+            _managedStringRef == other._managedStringRef;
         public override bool Equals(object obj) => obj is ManagedStringRef dfc && Equals(dfc);
 
-        public static bool operator ==(ManagedStringRef lhs, ManagedStringRef rhs) => lhs._ManagedStringRef == rhs._ManagedStringRef;
-        public static bool operator !=(ManagedStringRef lhs, ManagedStringRef rhs) => lhs._ManagedStringRef != rhs._ManagedStringRef;
+        public static bool operator ==(ManagedStringRef lhs, ManagedStringRef rhs) => lhs._managedStringRef == rhs._managedStringRef;
+        public static bool operator !=(ManagedStringRef lhs, ManagedStringRef rhs) => lhs._managedStringRef != rhs._managedStringRef;
         
-        public override int GetHashCode() => _ManagedStringRef.GetHashCode();
+        public override int GetHashCode() => _managedStringRef.GetHashCode();
         
-        public override string ToString() => _ManagedStringRef.ToString();
+        public override string ToString() => _managedStringRef.ToString();
     }
 }

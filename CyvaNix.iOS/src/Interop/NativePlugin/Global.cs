@@ -111,7 +111,7 @@ namespace CyvaNix.iOS.Interop.NativePlugin
         /// <param name="adInfo">The <see cref="AdInfoInSDK"/> to be parsed.</param>
         [MonoPInvokeCallback(typeof(AdErrorCallback))]
         private static void HandleAdLoaded(IDForCallbacks idForCallbacks, AdInfoInSDK adInfo) =>
-            OnAdLoaded?.Invoke(idForCallbacks, adInfo.ToAdReward());
+            OnAdLoaded?.Invoke(idForCallbacks, adInfo.ToAdInfo());
 
         /// <summary>Constructs an <see cref="AdError"/> from its error message and forwards it to subscribers.</summary>
         /// <param name="idForCallbacks">The <see cref="IDForCallbacks"/> of the callback target.</param>

@@ -20,13 +20,13 @@ namespace CyvaNix.iOS.Native
     /// ID.
     /// </summary>
     [Preserve]
-    internal sealed class AdListener : INativeAd
+    internal sealed class NativeAd : INativeAd
     {
         private readonly IDForCallbacks _idForCallbacks;
         private readonly NativeAdListener.SafeRefHandle _handle;
         private bool _disposedValue;
 
-        public AdListener(IDForCallbacks idForCallbacks, NativeAdListener.SafeRefHandle handle)
+        public NativeAd(IDForCallbacks idForCallbacks, NativeAdListener.SafeRefHandle handle)
         {
             this._idForCallbacks = idForCallbacks;
             // Subscription happens before the handle is stored; a callback arriving in between
