@@ -84,7 +84,7 @@ namespace CyvaNix.iOS.Interop.NativePlugin
         /// </summary>
         /// <param name="nativeString">The string content created in native. May be null.</param>
         /// <returns>A reference to the string data created with a new ID.</returns>
-        [MonoPInvokeCallback(typeof(SimpleAdEventCallback))]
+        [MonoPInvokeCallback(typeof(ManagedStringFactory))]
         private static ManagedStringRef MakeManagedString(string nativeString)
         {
             // Each call takes a fresh ID, so two equal native strings still get distinct
@@ -102,21 +102,21 @@ namespace CyvaNix.iOS.Interop.NativePlugin
         /// <summary>Forwards any <see cref="SimpleAdEventCode"/> to subscribers.</summary>
         /// <param name="idForCallbacks">The <see cref="IDForCallbacks"/> of the callback target.</param>
         /// <param name="eventCode">The <see cref="SimpleAdEventCode"/> to be reported.</param>
-        [MonoPInvokeCallback(typeof(AdErrorCallback))]
+        [MonoPInvokeCallback(typeof(SimpleAdEventCallback))]
         private static void HandleSimpleAdEvent(IDForCallbacks idForCallbacks, sbyte eventCode) =>
             OnSimpleAdEvent?.Invoke(idForCallbacks, (SimpleAdEventCode)eventCode);
 
         /// <summary>Reformats <see cref="AdInfoInSDK"/> to <see cref="AdInfo"/> and forwards any result to subscribers.</summary>
         /// <param name="idForCallbacks">The <see cref="IDForCallbacks"/> of the callback target.</param>
         /// <param name="adInfo">The <see cref="AdInfoInSDK"/> to be parsed.</param>
-        [MonoPInvokeCallback(typeof(AdErrorCallback))]
+        [MonoPInvokeCallback(typeof(AdLoadedCallback))]
         private static void HandleAdLoaded(IDForCallbacks idForCallbacks, AdInfoInSDK adInfo) =>
             OnAdLoaded?.Invoke(idForCallbacks, adInfo.ToAdInfo());
 
         /// <summary>Constructs an <see cref="AdError"/> from its error message and forwards it to subscribers.</summary>
         /// <param name="idForCallbacks">The <see cref="IDForCallbacks"/> of the callback target.</param>
         /// <param name="errorDescription">The error message that relates to an ad error.</param>
-        [MonoPInvokeCallback(typeof(AdRewardCallback))]
+        [MonoPInvokeCallback(typeof(AdErrorCallback))]
         private static void HandleAdError(IDForCallbacks idForCallbacks, string errorDescription) =>
             OnAdError?.Invoke(idForCallbacks, errorDescription == null ? null : new AdError { Message = errorDescription });
 
@@ -134,7 +134,7 @@ namespace CyvaNix.iOS.Interop.NativePlugin
         /// <summary>Reformats <see cref="AdRewardInSDK"/> to <see cref="AdReward"/> and forwards any result to subscribers.</summary>
         /// <param name="idForCallbacks">The <see cref="IDForCallbacks"/> of the callback target.</param>
         /// <param name="adReward">The <see cref="AdRewardInSDK"/> to be parsed.</param>
-        [MonoPInvokeCallback(typeof(ManagedStringFactory))]
+        [MonoPInvokeCallback(typeof(AdRewardCallback))]
         private static void HandleAdReward(IDForCallbacks idForCallbacks, AdRewardInSDK adReward) =>
             OnAdReward?.Invoke(idForCallbacks, adReward.ToAdReward());
 
