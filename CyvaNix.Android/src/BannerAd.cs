@@ -46,7 +46,7 @@ namespace CyvaNix.Android
                 AndroidJavaObject[]? javaAdSizes = value?.Select(AdSizeExtensions.ToJavaObject).ToArray();
                 // The Java size objects stay alive until the native call returns and are released
                 // right after it, even when it throws. The array is the one Java varargs argument.
-                using (DisposerForEnumerable? disposer = (javaAdSizes as AndroidJavaObject[]).AsDisposableEnumerable())
+                using (javaAdSizes.AsDisposableEnumerable())
                 {
                     this._javaAdUnit.Call("setAdSizes", new object[] { javaAdSizes });
                 }

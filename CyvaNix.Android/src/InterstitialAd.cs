@@ -48,7 +48,7 @@ namespace CyvaNix.Android
             {
                 var javaAdSizes = value?.Select(AdSizeExtensions.ToJavaObject).ToArray();
                 // The converted sizes are released only after the native setter returns or throws.
-                using (var disposer = (javaAdSizes as AndroidJavaObject[]).AsDisposableEnumerable())
+                using (javaAdSizes.AsDisposableEnumerable())
                 {
                     _javaAdUnit.Call("setAdSizes", new object[] { javaAdSizes });
                 }

@@ -46,7 +46,7 @@ namespace CyvaNix.Android
             set
             {
                 var javaAdSizes = value?.Select(AdSizeExtensions.ToJavaObject).ToArray();
-                using (var disposer = (javaAdSizes as AndroidJavaObject[]).AsDisposableEnumerable())
+                using (javaAdSizes.AsDisposableEnumerable())
                 {
                     this._javaAdUnit.Call("setAdSizes", new object[] { javaAdSizes });
                 }

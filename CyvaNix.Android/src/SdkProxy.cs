@@ -51,10 +51,8 @@ namespace CyvaNix.Android
             }
             set
             {
-                {
-                    using var javaObject = value.ToJavaObject();
-                    NativeSdkClass.CallStatic("setLogLevel", javaObject);
-                }
+                using var javaObject = value.ToJavaObject();
+                NativeSdkClass.CallStatic("setLogLevel", javaObject);
             }
         }
 

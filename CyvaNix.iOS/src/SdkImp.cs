@@ -58,7 +58,7 @@ namespace CyvaNix.iOS
         {
             // The loader takes the shared provider so each load and each loaded ad gets its own
             // callback ID.
-            return new AdLoader(Interop.NativePlugin.Native.AdUnit.APSFUNewNativeAdUnit((Interop.Data.Native.AdUnitDataInSDK)adUnitData), _idProvider);
+            return new AdLoader(Interop.NativePlugin.Native.AdUnit.APSFUNewNativeAdUnit(adUnitData), _idProvider);
         }
     }
 }

@@ -93,9 +93,9 @@ namespace CyvaNix.iOS
 
         public Vector2? Coordinate
         {
-            get { return (Vector2?)Targeting.APSFUGetTargetingCoordinate(); }
+            get { return Targeting.APSFUGetTargetingCoordinate(); }
             // Null maps to an empty optional coordinate rather than a missing value.
-            set { Targeting.APSFUSetTargetingCoordinate((Interop.Data.OptionalCoordinate2D)value); }
+            set { Targeting.APSFUSetTargetingCoordinate(value); }
         }
 
         public bool? IsSubjectToCOPPA

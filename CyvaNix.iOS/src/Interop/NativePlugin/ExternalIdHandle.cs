@@ -33,7 +33,7 @@ namespace CyvaNix.iOS.Interop.NativePlugin
         {
             source = APSFUGetExternalUserIdSourceText(this),
             identifier = APSFUGetExternalUserIdIdentifierText(this),
-            aType = (SerializableOptional<int>)APSFUGetExternalUserIdAType(this),
+            aType = APSFUGetExternalUserIdAType(this),
             ext = APSFUGetExternalUserIdExtText(this)
         };
 

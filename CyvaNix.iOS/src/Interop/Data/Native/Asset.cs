@@ -100,9 +100,9 @@ namespace CyvaNix.iOS.Interop.Data.Native
                 image = new Asset.Image
                 {
                     imageType = assetImage.imageType,
-                    minSize = (AdSizeInSDK)assetImage.minSize,
-                    width = (NullableInt)assetImage.width,
-                    height = (NullableInt)assetImage.height,
+                    minSize = assetImage.minSize,
+                    width = assetImage.width,
+                    height = assetImage.height,
                     mimes = assetImage.mimeTypes?.Select(x => new Asset.StringBox { data = x }).ToArray(),
                     mimesCount = assetImage.mimeTypes?.Length ?? 0,
                     ext = assetImage.ext.JsonString
@@ -120,7 +120,7 @@ namespace CyvaNix.iOS.Interop.Data.Native
                 data = new Asset.Data
                 {
                     dataType = assetData.dataType,
-                    length = (NullableInt)assetData.length,
+                    length = assetData.length,
                     ext = assetData.ext.JsonString
                 }
             };
