@@ -8,8 +8,7 @@ namespace CyvaNix.Android.Native.Request
     {
         /// <summary>
         /// Maps each managed value to the name of a Java enum constant; values absent from the
-        /// dictionary, and Unknown, yield null, and Unknown is passed as the default value of the
-        /// enum.
+        /// dictionary, and None, yield null, and None is passed as the allowed none value.
         /// </summary>
         public static readonly JavaEnum<ContextType> JavaContextType = new JavaEnum<ContextType>(
             "com.dorralix.sdk.api.adunits.nativead.request.NativeContextType",
@@ -78,7 +77,7 @@ namespace CyvaNix.Android.Native.Request
         }
 
         /// <summary>
-        /// As with the other mappings, Unknown and unlisted values map to no Java constant.
+        /// As with the other mappings, None and unlisted values map to no Java constant.
         /// </summary>
         public static readonly JavaEnum<PlacementType> JavaPlacementType = new JavaEnum<PlacementType>(
           "com.dorralix.sdk.api.adunits.nativead.request.NativePlacementType",
