@@ -58,8 +58,8 @@ namespace CyvaNix.iOS
             {
                 // The whole list is converted and sent in one call, so assigning replaces the
                 // native set rather than appending to it.
-                var idsInTarget = value.Select(x => (Interop.Data.ExternalUserIdInSDK) x).ToArray();
-                Interop.NativePlugin.Sdk.APSFUSetSdkExternalUserIDs(idsInTarget, idsInTarget.Length);
+                var idsInSDK = value.Select(x => (Interop.Data.ExternalUserIdInSDK) x).ToArray();
+                Interop.NativePlugin.Sdk.APSFUSetSdkExternalUserIDs(idsInSDK, idsInSDK.Length);
             }
         }
         
